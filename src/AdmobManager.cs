@@ -190,6 +190,11 @@ public class AdmobManager : MonoBehaviour {
 		}
 	}
 	
+	void ShowRequetedInterstita()
+	{
+		ShowInterstital(false);
+	}
+
 	public void Show()
 	{
 		if(isPremium)

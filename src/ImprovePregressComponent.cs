@@ -191,39 +191,39 @@ public class ImprovePregressComponent : MonoBehaviour
 	}
     public void Improve()
     {
+        // The half-price flag halves what is charged, as it halves the displayed price.
+        int priceDivider = PlayerPrefs.HasKey("half_price") ? 2 : 1;
         if (type == Bonus.BonusType.magnit)
         {
-            // The full cost is charged here, even when the half-price flag lowered the displayed
-            // price.
-            if (Model.instance.SpentCoins(Model.instance.powerUps.magnitLevelsCost[Model.instance.powerUps.curMagnitLevel + 1]))
+            if (Model.instance.SpentCoins(Model.instance.powerUps.magnitLevelsCost[Model.instance.powerUps.curMagnitLevel + 1] / priceDivider))
             {
                 Model.instance.ImproveMagnitLevel();
             }
         }
         else if (type == Bonus.BonusType.shield)
         {
-            if (Model.instance.SpentCoins(Model.instance.powerUps.shieldLevelsCost[Model.instance.powerUps.curShieldLevel + 1]))
+            if (Model.instance.SpentCoins(Model.instance.powerUps.shieldLevelsCost[Model.instance.powerUps.curShieldLevel + 1] / priceDivider))
             {
                 Model.instance.ImproveShieldLevel();
             }
         }
         else if (type == Bonus.BonusType.candy_rain)
         {
-            if (Model.instance.SpentCoins(Model.instance.powerUps.rainLevelsCost[Model.instance.powerUps.curRainLevel + 1]))
+            if (Model.instance.SpentCoins(Model.instance.powerUps.rainLevelsCost[Model.instance.powerUps.curRainLevel + 1] / priceDivider))
             {
                 Model.instance.ImproveRainLevel();
             }
         }
         else if (type == Bonus.BonusType.coin10)
         {
-            if (Model.instance.SpentCoins(Model.instance.powerUps.superCoinLevelsCost[Model.instance.powerUps.curSuperCoinLevel + 1]))
+            if (Model.instance.SpentCoins(Model.instance.powerUps.superCoinLevelsCost[Model.instance.powerUps.curSuperCoinLevel + 1] / priceDivider))
             {
                 Model.instance.ImproveSuperCoinLevel();
             }
         }
         else if (type == Bonus.BonusType.double_gun)
         {
-            if (Model.instance.SpentCoins(Model.instance.powerUps.doubleGunLevelsCost[Model.instance.powerUps.curDoubleGunLevel + 1]))
+            if (Model.instance.SpentCoins(Model.instance.powerUps.doubleGunLevelsCost[Model.instance.powerUps.curDoubleGunLevel + 1] / priceDivider))
             {
                 Model.instance.ImproveDoubleGunLevel();
             }

@@ -67,9 +67,8 @@ public class MissionsController : MonoBehaviour {
 	public void CompleteMission (Mission mission) {
 		MissionsGroup curroupsPrefs = mission.groupBridge.group;
 		curroupsPrefs.curMissionIndex ++;
-		// Marked finished once the index reaches the last mission, e.g. 4 in a 5-mission group,
-		// while that mission is still assigned below.
-		if(curroupsPrefs.curMissionIndex >= curroupsPrefs.missions.Length - 1) {
+		// Marked finished once the index passes the last mission, as LoadCompletedMissions does.
+		if(curroupsPrefs.curMissionIndex >= curroupsPrefs.missions.Length) {
 			curroupsPrefs.isFinished = true;
 		} else {
 

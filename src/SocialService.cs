@@ -105,8 +105,8 @@ public class SocialService : MonoBehaviour {
     /// </summary>
     public void Feed()
     {
-		// Every non-English system language gets the Russian text.
-		bool isRu = Application.systemLanguage != SystemLanguage.English;
+		// Only a Russian system language gets the Russian text.
+		bool isRu = Application.systemLanguage == SystemLanguage.Russian;
 		
 		string description = (isRu ? "ЗАГРУЗИТЕ С GOOGLE PLAY" : "DOWNLOAD FROM GOOGLE PLAY");
 		

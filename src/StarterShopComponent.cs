@@ -130,37 +130,38 @@ public class StarterShopComponent : MonoBehaviour
     }
 
     /// <summary>
-    /// Charges the full cost even when half_price shows a lower one; on a failed payment nothing is
+    /// Charges the shown cost, halved when half_price is set; on a failed payment nothing is
     /// activated.
     /// </summary>
     public void Activate()
     {
+        int priceDivider = PlayerPrefs.HasKey("half_price") ? 2 : 1;
         switch (type)
         {
             case Bonus.BonusType.fastStart:
 
-                if (Model.instance.SpentCoins(Model.instance.startBoosts.FastStart.cost))
+                if (Model.instance.SpentCoins(Model.instance.startBoosts.FastStart.cost / priceDivider))
                     Model.instance.startBoosts.FastStart.isActivated = true;
 
                 break;
 
             case Bonus.BonusType.candy_x2:
 
-                if (Model.instance.SpentCoins(Model.instance.startBoosts.CandyX2.cost))
+                if (Model.instance.SpentCoins(Model.instance.startBoosts.CandyX2.cost / priceDivider))
                     Model.instance.startBoosts.CandyX2.isActivated = true;
 
                 break;
 
             case Bonus.BonusType.secondChanse:
 
-                if (Model.instance.SpentCoins(Model.instance.startBoosts.SecondChance.cost))
+                if (Model.instance.SpentCoins(Model.instance.startBoosts.SecondChance.cost / priceDivider))
                     Model.instance.startBoosts.SecondChance.isActivated = true;
 
                 break;
 
             case Bonus.BonusType.antiTrap:
 
-                if (Model.instance.SpentCoins(Model.instance.startBoosts.AntiTrap.cost))
+                if (Model.instance.SpentCoins(Model.instance.startBoosts.AntiTrap.cost / priceDivider))
                     Model.instance.startBoosts.AntiTrap.isActivated = true;
 
                 break;

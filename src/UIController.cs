@@ -76,6 +76,8 @@ public class UIController : MonoBehaviour {
 			GoogleIAB.init (key);	
 			GoogleIABManager.billingNotSupportedEvent += billingNotSupportedEvent;
 			GoogleIABManager.purchaseSucceededEvent += purchaseSuccessfulEvent;
+			GoogleIABManager.restoreTransactionsFinishedEvent += restoreTransactionsFinishedEvent;
+			GoogleIABManager.restoreTransactionsFailedEvent += restoreTransactionsFailedEvent;
 		}
 
 		if(AdmobManager.instance.isPremium) {
@@ -291,7 +293,7 @@ public class UIController : MonoBehaviour {
 	}
 
 	void OnRateUs () {
-		
+		Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.app");
 	}
 
 	void OnMoreGames () {
@@ -385,6 +387,7 @@ public class UIController : MonoBehaviour {
 	}
 
 	public void OnRestorePurcheses () {
+		GoogleIAB.restoreTransactions();
 	}
 
 	public void OnBuy (string productID){
@@ -403,8 +406,10 @@ public class UIController : MonoBehaviour {
 			Model.instance.AddLifes(30);
 		}else if(productID == Model.purchaseIDs.zr_everlast_discount.ToString()){
 			PlayerPrefs.SetInt(Model.purchaseIDs.zr_everlast_discount.ToString(), 1); 	
+			PlayerPrefs.SetInt("half_price", 1);
 		}else if(productID == Model.purchaseIDs.zr_no_ads.ToString()){
 			PlayerPrefs.SetInt(Model.purchaseIDs.zr_no_ads.ToString(), 1); 	
+			PlayerPrefs.SetString("no_ads", "true");
 			AdmobManager.instance.Hide();
 			AdmobManager.instance.isPremium = true;
 		}else if(productID == Model.purchaseIDs.zr_everlast_secondchance.ToString()){

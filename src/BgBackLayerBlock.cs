@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BgBackLayerBlock : MonoBehaviour {
+
+	public Transform widthPoint;
+}
