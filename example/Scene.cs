@@ -319,7 +319,7 @@ public static class Scene
 
 	static void BuildMissions()
 	{
-		MissionsController missions = Add<MissionsController>("Missions");
+		MissionsController missions = Add<MissionsController>("MissionsController");
 		missions.missionsGroups = new[] {
 			new MissionsGroup { name_id = "group_1", type = MissionsGroup.Type.GROUP_1, missions = new[] {
 				NewMission(Mission.Type.COLLECT_COINS, 100, 200),
@@ -376,6 +376,7 @@ public static class Scene
 		UIController ui = root.AddComponent<UIController>();
 		GameObject u = root;
 		ui.gameConroller = game;
+		ui.isMusicOn = true;
 		ui.leftBorder = Obj("LeftBorder", root, -2, 0).transform;
 		ui.rightBorder = Obj("RightBorder", root, 2, 0).transform;
 		GameObject walls = Obj("SideWalls", root);
