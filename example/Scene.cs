@@ -286,8 +286,9 @@ public static class Scene
 		game.tutorial = tutorial;
 
 		FollowingAngreeHands hands = Add<FollowingAngreeHands>("Hands", root, 0, -7);
-		hands.gameObject.AddComponent<AngryHands>();
-		Collider<BoxCollider2D>(hands.gameObject, AngryHands.tagName, 0).size = new Vector2(4.4f, 1);
+		GameObject grip = Obj("HandsGrip", hands.gameObject);
+		grip.AddComponent<AngryHands>();
+		Collider<BoxCollider2D>(grip, AngryHands.tagName, 0).size = new Vector2(4.4f, 1);
 		hands.startPoint = Obj("HandsStart", root, 0, -7).transform;
 		game.angryHands = hands;
 

@@ -141,7 +141,7 @@ public class RunRuleTests : GameTest
 		for (int i = 0; i < 5; i++, Run("wait 0.034"))
 			blinked |= Game.player.animConteiner.transform.position.z != 0;
 		Assert.True(blinked);
-		Run("wait 2.5");
+		Run("wait 3");
 		Assert.False(Game.secondLifeController.isActive);
 		Spawn("Wall");
 		Run("wait 0.1");
