@@ -140,10 +140,10 @@ public static class Scene
 		camera.transform.position = new Vector3(0, 0, -10);
 		camera.gameObject.AddComponent<AudioSource>().clip = new AudioClip("music");
 
-		SoundsController sounds = BuildSounds();
-		Model model = BuildModel();
+		BuildSounds();
+		BuildModel();
 		Obj("MissionsEventManager").AddComponent<MissionsEventManager>();
-		AdmobManager admob = Add<AdmobManager>("AdmobManager");
+		Add<AdmobManager>("AdmobManager");
 		SocialService social = Add<SocialService>("SocialService");
 
 		GameController game = BuildGame();
@@ -152,7 +152,7 @@ public static class Scene
 		BuildExtras();
 	}
 
-	static SoundsController BuildSounds()
+	static void BuildSounds()
 	{
 		SoundsController sounds = Add<SoundsController>("Sounds");
 		List<AudioSource> all = new List<AudioSource>();
@@ -166,7 +166,6 @@ public static class Scene
 		}
 		sounds.mainBg.loop = sounds.menuBg.loop = sounds.airBg.loop = true;
 		sounds.soundsForVolControl = all.ToArray();
-		return sounds;
 	}
 
 	// Road parts: 10 units long, the player runs at y = -3 between x = -2 and 2.
@@ -207,7 +206,7 @@ public static class Scene
 		return Part(name, all.ToArray());
 	}
 
-	static Model BuildModel()
+	static void BuildModel()
 	{
 		Model model = Add<Model>("Model");
 		model.locations = new[] {
@@ -225,7 +224,6 @@ public static class Scene
 					Part("B_Trap", CoinRow(1.2f, 1, 4), ("Trap", 0, 6), ("secondChanse", -1.2f, 3)),
 					Part("B_Rain", CoinRow(0, 5, 4), ("candy_rain", -1, 2), ("candy_x2", 1, 2), ("fastStart", 0, 9)),
 					Part("B_Wall", CoinRow(-1.2f, 1, 6), ("Wall", 1, 5)) } } };
-		return model;
 	}
 
 	static GameController BuildGame()
@@ -366,11 +364,6 @@ public static class Scene
 		missions.templatePrefabs = templates.ToArray();
 	}
 
-	static T Screen<T>(string name, GameObject parent) where T : Component
-	{
-		return Add<T>(name, parent);
-	}
-
 	static void BuildUI(GameController game, SocialService social)
 	{
 		GameObject root = Obj("UI");
@@ -385,17 +378,17 @@ public static class Scene
 		Obj("RightWall", walls, 1, 0).AddComponent<WallResizer>();
 
 		// Screens: allScreens[1] is the main menu (its music), shopScrens[0..5] the shop screens.
-		ScreenBase gamePlay = Screen<ScreenBase>("GamePlayScreen", root);
+		ScreenBase gamePlay = Add<ScreenBase>("GamePlayScreen", root);
 		gamePlay.screenType = ScreenBase.ScreenType.GAME_PLAY;
-		ScreenBase menu = Screen<ScreenBase>("MainMenuScreen", root);
+		ScreenBase menu = Add<ScreenBase>("MainMenuScreen", root);
 		menu.screenType = ScreenBase.ScreenType.MAIN_MENU;
-		ScreenBase levels = Screen<ScreenBase>("LevelSelectScreen", root);
+		ScreenBase levels = Add<ScreenBase>("LevelSelectScreen", root);
 		levels.screenType = ScreenBase.ScreenType.LEVEL_SELECT;
 		string[] shopNames = { "ShopScreen", "PowerUpsShopScreen", "StartersShopScreen", "InAppShopScreen", "LifesShopScreen", "CoinsShopScreen" };
 		ScreenBase[] shops = new ScreenBase[6];
 		for (int i = 0; i < 6; i++)
 		{
-			shops[i] = Screen<ScreenBase>(shopNames[i], root);
+			shops[i] = Add<ScreenBase>(shopNames[i], root);
 			shops[i].screenType = ScreenBase.ScreenType.SHOP + i;
 			Button("Back", shops[i].gameObject, u, "OnBackFromShop", "", 0, -4);
 		}

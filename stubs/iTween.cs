@@ -13,7 +13,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeOutExpo, easeInBack, easeOutBack, easeInOutBack }
+	public enum EaseType { linear, easeOutExpo, easeInBack, easeOutBack }
 
 	enum Kind { Value, Move, Scale }
 
@@ -200,19 +200,9 @@ public class iTween : MonoBehaviour
 		const float s = 1.70158f;
 		switch (e)
 		{
-			case EaseType.easeInQuad: return t * t;
-			case EaseType.easeOutQuad: return t * (2 - t);
-			case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
 			case EaseType.easeOutExpo: return t >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);
 			case EaseType.easeInBack: return t * t * ((s + 1) * t - s);
 			case EaseType.easeOutBack: { float u = t - 1; return 1 + u * u * ((s + 1) * u + s); }
-			case EaseType.easeInOutBack:
-			{
-				float s2 = s * 1.525f;
-				if (t < 0.5f) { float a = 2 * t; return 0.5f * a * a * ((s2 + 1) * a - s2); }
-				float b = 2 * t - 2;
-				return 0.5f * (b * b * ((s2 + 1) * b + s2) + 2);
-			}
 			default: return t;
 		}
 	}

@@ -1,7 +1,5 @@
 // Stand-in for Unity's built-in components: Camera, 2D colliders and rigidbody, renderers and sprites, Animator,
 // audio, and UnityEngine.UI.Text. They hold state only; nothing is drawn or played.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,9 +7,6 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5;
-		public float fieldOfView = 60;
-		public float depth;
-		public Color backgroundColor = Color.black;
 
 		/// <summary>The first enabled, active, live (non-prefab) camera.</summary>
 		public static Camera main { get { return EngineDriver.MainCamera(); } }
@@ -40,7 +35,6 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		public Vector2 center { get { return offset; } set { offset = value; } }
 
 		internal Vector2 Centre { get { Vector3 p = transform.position; return new Vector2(p.x + offset.x, p.y + offset.y); } }
 
@@ -72,33 +66,22 @@ namespace UnityEngine
 	public sealed class Rigidbody2D : Component
 	{
 		public bool isKinematic;
-		public Vector2 velocity;
-		public float gravityScale = 1;
-		public float mass = 1;
-		public float angularVelocity;
-		public bool fixedAngle;
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public int sortingLayerID;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public sealed class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
 	public sealed class Sprite : Object
 	{
 		public Rect rect;
-		public Sprite() { }
 		/// <summary>[driver] A blank sprite of the given size.</summary>
 		public Sprite(string name, float width, float height) { this.name = name; rect = new Rect(0, 0, width, height); }
 	}
@@ -108,25 +91,12 @@ namespace UnityEngine
 		public float speed = 1;
 		/// <summary>[driver] The state last passed to Play.</summary>
 		public string currentState = "";
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
 		public void Play(string stateName) { currentState = stateName; }
-		public void Play(string stateName, int layer) { currentState = stateName; }
-		public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters.Remove(name); }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
 	}
 
 	public sealed class AudioClip : Object
 	{
-		public float length;
-		public AudioClip() { }
 		/// <summary>[driver] A silent clip.</summary>
 		public AudioClip(string name) { this.name = name; }
 	}
@@ -137,25 +107,15 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
-		public float time;
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; }
-		public void Play(ulong delay) { isPlaying = true; }
-		public void PlayDelayed(float delay) { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = true; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public sealed class AudioListener : Behaviour
 	{
 		public static float volume = 1;
-		public static bool pause;
 	}
 }
 
@@ -164,7 +124,5 @@ namespace UnityEngine.UI
 	public class Text : Behaviour
 	{
 		public string text = "";
-		public Color color = new Color(0.196f, 0.196f, 0.196f, 1);
-		public int fontSize = 14;
 	}
 }

@@ -160,15 +160,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		internal static IEnumerable<Object> FindAll(Type type)
-		{
-			if (type.IsAssignableFrom(typeof(GameObject)))
-				foreach (GameObject go in Objects)
-					if (go.activeInHierarchy) yield return go;
-			foreach (Component c in components.ToArray())
-				if (!c.destroyed && type.IsInstanceOfType(c) && !c.go.isPrefab && c.go.activeInHierarchy) yield return c;
-		}
-
 		internal static IEnumerable<Component> TreeComponents(GameObject go, bool includeInactive)
 		{
 			if (go.destroyed || (!includeInactive && !go.activeInHierarchy)) yield break;
@@ -213,8 +204,7 @@ namespace UnityEngine
 				return null;
 			}
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
+				if (rc.m_Type0 != null && go.GetComponent(rc.m_Type0) == null) AddComponent(go, rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = go;
 			go.components.Add(c);
@@ -451,11 +441,6 @@ namespace UnityEngine
 				if (ReferenceEquals(e.target, b) && (name == null || e.name == name)) e.cancelled = true;
 		}
 
-		internal static bool IsInvoking(MonoBehaviour b, string name)
-		{
-			return invokes.Any(e => !e.cancelled && ReferenceEquals(e.target, b) && (name == null || e.name == name));
-		}
-
 		static void RunInvokes()
 		{
 			double now = Time.timeD;
@@ -472,9 +457,9 @@ namespace UnityEngine
 
 		// ---------------- coroutines ----------------
 
-		internal static Coroutine StartCoroutine(MonoBehaviour b, string name, object arg)
+		internal static Coroutine StartCoroutine(MonoBehaviour b, string name)
 		{
-			MethodInfo m = Resolve(b.GetType(), name, arg, out object[] args);
+			MethodInfo m = Resolve(b.GetType(), name, NoArg, out object[] args);
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
 			{
 				Debug.LogError("Coroutine '" + name + "' couldn't be started!");
@@ -563,7 +548,7 @@ namespace UnityEngine
 
 		// ---------------- Instantiate ----------------
 
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
+		internal static Object Instantiate(Object original, Vector3? position)
 		{
 			if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcRoot = original is GameObject g ? g : (original as Component)?.go;
@@ -577,8 +562,7 @@ namespace UnityEngine
 			var made = new List<KeyValuePair<Component, Component>>();
 			GameObject root = CopyObject(srcRoot, null, map, made);
 			root.name = srcRoot.name + "(Clone)";
-			if (position.HasValue) { root.transform.localPosition = position.Value; root.transform.localRotation = rotation; }
-			else { root.transform.localPosition = srcRoot.transform.position; root.transform.localRotation = srcRoot.transform.localRotation; }
+			root.transform.localPosition = position ?? srcRoot.transform.position;
 			foreach (var pair in made) CopyFields(pair.Key, pair.Value, map);
 			foreach (var pair in made) components.Add(pair.Value);
 			if (running) RefreshTree(root);
@@ -592,7 +576,7 @@ namespace UnityEngine
 			map[src] = dst;
 			map[src.transform] = dst.transform;
 			Transform st = src.transform, dt = dst.transform;
-			dt.localPosition = st.localPosition; dt.localScale = st.localScale; dt.localRotation = st.localRotation; dt.eulerAngles = st.eulerAngles;
+			dt.localPosition = st.localPosition; dt.localScale = st.localScale;
 			if (parent != null) { dt.parentT = parent; parent.children.Add(dt); }
 			foreach (Component c in src.components)
 			{

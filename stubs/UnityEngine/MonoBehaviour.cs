@@ -38,16 +38,9 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineDriver.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { EngineDriver.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineDriver.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return EngineDriver.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return EngineDriver.IsInvoking(this, methodName); }
 
-		public Coroutine StartCoroutine(string methodName) { return EngineDriver.StartCoroutine(this, methodName, EngineDriver.NoArg); }
-		public Coroutine StartCoroutine(string methodName, object value) { return EngineDriver.StartCoroutine(this, methodName, value); }
+		public Coroutine StartCoroutine(string methodName) { return EngineDriver.StartCoroutine(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineDriver.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { EngineDriver.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { EngineDriver.StopCoroutines(this, c => ReferenceEquals(c.routine, routine)); }
-		public void StopCoroutine(Coroutine routine) { EngineDriver.StopCoroutines(this, c => ReferenceEquals(c, routine)); }
-		public void StopAllCoroutines() { EngineDriver.StopCoroutines(this, c => true); }
 	}
 }

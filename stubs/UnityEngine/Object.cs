@@ -11,10 +11,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t0, Type t1) { m_Type0 = t0; m_Type1 = t1; }
-		public RequireComponent(Type t0, Type t1, Type t2) { m_Type0 = t0; m_Type1 = t1; m_Type2 = t2; }
 	}
 
 	public class Object
@@ -39,28 +37,13 @@ namespace UnityEngine
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-		public int GetInstanceID() { return GetHashCode(); }
 
-		public static Object Instantiate(Object original) { return EngineDriver.Instantiate(original, null, Quaternion.identity); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineDriver.Instantiate(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)EngineDriver.Instantiate(original, null, Quaternion.identity); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineDriver.Instantiate(original, position); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)EngineDriver.Instantiate(original, null); }
 		public static void Destroy(Object obj) { EngineDriver.QueueDestroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { EngineDriver.QueueDestroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { EngineDriver.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineDriver.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (Object o in EngineDriver.FindAll(type)) return o;
-			return null;
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			var list = new List<T>();
-			foreach (Object o in EngineDriver.FindAll(typeof(T))) list.Add((T)o);
-			return list.ToArray();
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -70,11 +53,6 @@ namespace UnityEngine
 		readonly Transform m_transform;
 		bool m_active = true;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -86,7 +64,6 @@ namespace UnityEngine
 
 		public override string name { get; set; }
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public bool activeSelf { get { return m_active; } }
@@ -99,7 +76,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		internal bool isPrefab
 		{
 			get
@@ -110,8 +86,6 @@ namespace UnityEngine
 			}
 		}
 		internal void SetActiveRaw(bool value) { m_active = value; }
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -130,27 +104,6 @@ namespace UnityEngine
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-		public T[] GetComponents<T>()
-		{
-			var list = new List<T>();
-			foreach (Component c in components)
-				if (!c.destroyed && c is T t) list.Add(t);
-			return list.ToArray();
-		}
-		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-		public Component GetComponentInChildren(Type type)
-		{
-			foreach (Component c in EngineDriver.TreeComponents(this, false))
-				if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			var list = new List<T>();
@@ -164,26 +117,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { EngineDriver.SendMessage(this, methodName, null, options); }
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
-		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-
-		public static GameObject Find(string name) { return EngineDriver.FindActive(name); }
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in EngineDriver.Objects)
-				if (go.tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var list = new List<GameObject>();
-			foreach (GameObject go in EngineDriver.Objects)
-				if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-			return list.ToArray();
-		}
 	}
 
 	public class Component : Object
@@ -194,26 +127,13 @@ namespace UnityEngine
 		public Transform transform { get { return go == null ? null : go.transform; } }
 		public override string name { get { return go == null ? "" : go.name; } set { if (go != null) go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
 	public class Behaviour : Component
@@ -229,41 +149,30 @@ namespace UnityEngine
 				if (this is MonoBehaviour mb && !destroyed) EngineDriver.RefreshBehaviour(mb);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_enabled && go != null && go.activeInHierarchy; } }
 	}
-
-	public enum Space { World = 0, Self = 1 }
 
 	/// <summary>Position only: world = parent's world + local (rotation and scale do not transform children).</summary>
 	public sealed class Transform : Component, IEnumerable<Transform>
 	{
 		internal Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
-		Vector3 local, scale = Vector3.one, euler;
-		Quaternion localRot = Quaternion.identity;
+		Vector3 local, scale = Vector3.one;
 
 		public Vector3 localPosition { get { return local; } set { local = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 
 		public Vector3 position
 		{
 			get { return ReferenceEquals(parentT, null) ? localPosition : parentT.position + localPosition; }
 			set { localPosition = ReferenceEquals(parentT, null) ? value : value - parentT.position; }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return euler; } set { euler = value; } }
-		public Vector3 localEulerAngles { get { return euler; } set { euler = value; } }
-		public Vector3 lossyScale { get { return localScale; } }
 
 		public Transform parent
 		{
 			get { return parentT; }
 			set { SetParent(value, true); }
 		}
-		public Transform root { get { Transform t = this; while (!ReferenceEquals(t.parentT, null)) t = t.parentT; return t; } }
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			if (ReferenceEquals(newParent, null) == false && newParent.destroyed) newParent = null;
@@ -293,22 +202,11 @@ namespace UnityEngine
 			}
 			return cur;
 		}
-		public Transform FindChild(string n) { return Find(n); }
 		public bool IsChildOf(Transform p)
 		{
 			for (Transform t = this; !ReferenceEquals(t, null); t = t.parentT)
 				if (ReferenceEquals(t, p)) return true;
 			return false;
-		}
-		public void Translate(Vector3 translation) { position += translation; }
-		public void Translate(Vector3 translation, Space relativeTo) { position += translation; }
-		public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
-		public void SetAsLastSibling()
-		{
-			if (ReferenceEquals(parentT, null)) return;
-			parentT.children.Remove(this);
-			parentT.children.Add(this);
 		}
 		public IEnumerator<Transform> GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -9,42 +9,22 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
-	public enum SystemLanguage
-	{
-		Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6, Czech = 7,
-		Danish = 8, Dutch = 9, English = 10, Estonian = 11, Faroese = 12, Finnish = 13, French = 14, German = 15,
-		Greek = 16, Hebrew = 17, Hugarian = 18, Icelandic = 19, Indonesian = 20, Italian = 21, Japanese = 22,
-		Korean = 23, Latvian = 24, Lithuanian = 25, Norwegian = 26, Polish = 27, Portuguese = 28, Romanian = 29,
-		Russian = 30, SerboCroatian = 31, Slovak = 32, Slovenian = 33, Spanish = 34, Swedish = 35, Thai = 36,
-		Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41,
-		Unknown = 42, Hungarian = 18
-	}
+	/// <summary>The languages the scripts and tests name, with Unity's values.</summary>
+	public enum SystemLanguage { English = 10, French = 14, Russian = 30, Spanish = 34 }
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319,
-		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
-	}
+	public enum KeyCode { Escape = 27 }
 
 	public static class Time
 	{
-		internal static double timeD, realD;
+		internal static double timeD;
 		static float scale = 1;
 
 		public static float time { get { return (float)timeD; } }
-		public static float timeSinceLevelLoad { get { return (float)timeD; } }
 		public static float deltaTime { get; private set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float unscaledTime { get { return (float)realD; } }
-		public static float realtimeSinceStartup { get { return (float)realD; } }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get { return scale; } set { scale = value < 0 ? 0 : value; } }
 
 		internal static void Advance(float dt)
@@ -53,16 +33,14 @@ namespace UnityEngine
 			unscaledDeltaTime = dt;
 			deltaTime = dt * scale;
 			timeD += deltaTime;
-			realD += dt;
 		}
 
 		internal static void Reset()
 		{
-			timeD = realD = 0;
+			timeD = 0;
 			scale = 1;
 			deltaTime = unscaledDeltaTime = 0;
 			frameCount = 0;
-			fixedDeltaTime = 0.02f;
 		}
 	}
 
@@ -77,10 +55,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static int touchCount { get { return 0; } }
-		public static bool anyKeyDown { get { return keys.Count > 0 || down; } }
 
 		/// <summary>[driver] Moves the pointer (screen pixels).</summary>
 		public static void SetPointer(Vector3 screenPos) { pointer = screenPos; }
@@ -102,7 +76,6 @@ namespace UnityEngine
 	{
 		public static int width { get { return 480; } }
 		public static int height { get { return 800; } }
-		public static float dpi { get { return 240; } }
 	}
 
 	public static class Application
@@ -121,8 +94,6 @@ namespace UnityEngine
 		}
 		/// <summary>[driver] Set by Quit.</summary>
 		public static bool isQuitting { get; set; }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 
 		public static void RegisterLogCallback(LogCallback handler) { callback = handler; }
 		public static void Quit() { isQuitting = true; Debug.Log("Application.Quit"); }
@@ -143,14 +114,8 @@ namespace UnityEngine
 		static int depth;
 
 		public static void Log(object message) { Emit(Text(message), LogType.Log, ""); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Emit(Text(message), LogType.Warning, ""); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Emit(Text(message), LogType.Error, ""); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 		/// <summary>As Unity: "Type: message"; with ENGINE_STACKTRACES set, the Listener also gets the stack trace.</summary>
 		public static void LogException(Exception exception)
 		{
@@ -245,23 +210,14 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return key != null && Data.ContainsKey(key); }
 		public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
 			return TryGet(key, 'i', out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int r) ? r : defaultValue;
 		}
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return TryGet(key, 'f', out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float r) ? r : defaultValue;
-		}
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return TryGet(key, 's', out string v) ? v : defaultValue; }
-		public static void DeleteKey(string key) { if (key != null && Data.Remove(key)) Write(); }
-		public static void DeleteAll() { Data.Clear(); Write(); }
-		public static void Save() { Write(); }
 	}
 
 	/// <summary>Unity's Social API: the active platform (a local one that never signs in, until replaced).</summary>
@@ -269,7 +225,6 @@ namespace UnityEngine
 	{
 		sealed class LocalUser : SocialPlatforms.ILocalUser
 		{
-			public bool authenticated { get { return false; } }
 			public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
 		}
 		sealed class LocalPlatform : SocialPlatforms.ISocialPlatform
@@ -289,6 +244,5 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 }
