@@ -43,6 +43,7 @@ public static class Host
 				break;
 			case "release":
 				Input.SetButton(false);
+				EngineDriver.Step(Frame);
 				break;
 			case "key":
 				Input.PressKey(KeyCode.Escape);

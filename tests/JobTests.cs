@@ -198,6 +198,7 @@ public class JobTests : GameTest
 		Assert.True(Model.startBoosts.SecondChance.isActivated && Active("Owned_zr_everlast_secondchance"));
 		Run("tap Restore;wait 0.1");
 		Assert.True(Active("InAppShopScreen") && !InAppBtn.isPressed);
+		Assert.Contains(log, l => l.Contains("nothing to restore"));
 	}
 
 	[Fact]

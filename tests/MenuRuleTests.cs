@@ -21,6 +21,7 @@ public class MenuRuleTests : GameTest
 		StartRun();
 		var kinds = Enum.GetValues<Mission.Type>().ToDictionary(t => t, t => Track(t, t == Mission.Type.COLLECT_BONUSES ? Bonus.BonusType.magnit
 			: t == Mission.Type.KILL_N_WITH_BUCKSHOT ? Bonus.BonusType.zombie : Bonus.BonusType.secondChanse));
+		kinds[Mission.Type.RUN_N_METERS_WITHOUT_POWERUPS].missionPrefs._params.amountInt = 1000;
 		Run("wait 0.1;press 0;release;wait 0.7");
 		Spawn("Trap");
 		Run("wait 0.1");
@@ -47,7 +48,7 @@ public class MenuRuleTests : GameTest
 		Assert.Equal(distance, kinds[Mission.Type.USE_STARTER_AND_RUN_N_METERS].result);
 		Assert.Equal(Game.Score / 2f, kinds[Mission.Type.COLLECT_COINS].result);
 		Assert.Equal(0.5f, kinds[Mission.Type.BEAT_SELF_BEST_N_TIMES_1_BY_1].result);
-		Assert.True(kinds[Mission.Type.RUN_N_METERS_WITHOUT_POWERUPS].result < distance);
+		Assert.InRange(kinds[Mission.Type.RUN_N_METERS_WITHOUT_POWERUPS].result, 0.0001f, distance / 500 - 0.0001f);
 	}
 
 	[Fact]
