@@ -253,8 +253,9 @@ public class JobTests : GameTest
 		Assert.Equal("logo_ru", Get<SpriteRenderer>("Logo").sprite.name);
 		Run("tap Shop;tap Shop1");
 		Assert.Equal("Магнит", Get<UnityEngine.UI.Text>("Name_magnit").text);
-		Run("tap Back;tap Share;wait 0.1");
+		Run("tap Back;tap Share;wait 0.1;tap Missions");
 		Assert.Contains(log, l => l.Contains("Я только что замочил"));
+		Assert.Contains(Get<MissionPopup>("MenuMissionPopup").rowsConteiner.GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text == "Прыгни 5 раз за забег");
 	}
 
 	[Fact]

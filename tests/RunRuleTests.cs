@@ -134,7 +134,7 @@ public class RunRuleTests : GameTest
 		Launch();
 		StartRun();
 		Game.ActivateSecondChanse();
-		Spawn("Wall");
+		Spawn("zombie");
 		Run("wait 0.1");
 		Assert.False(Game.player.isDone);
 		bool blinked = false;
