@@ -116,14 +116,12 @@ namespace UnityEngine
 		public static void Log(object message) { Emit(Text(message), LogType.Log, ""); }
 		public static void LogWarning(object message) { Emit(Text(message), LogType.Warning, ""); }
 		public static void LogError(object message) { Emit(Text(message), LogType.Error, ""); }
-		/// <summary>As Unity: "Type: message"; with ENGINE_STACKTRACES set, the Listener also gets the stack trace.</summary>
+		/// <summary>As Unity: "Type: message"; the stack trace goes to the log callback.</summary>
 		public static void LogException(Exception exception)
 		{
 			string condition = exception.GetType().Name + ": " + exception.Message;
 			Emit(condition, LogType.Exception, exception.StackTrace ?? "");
 		}
-
-		static bool Traces { get { return !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("ENGINE_STACKTRACES")); } }
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
@@ -134,11 +132,11 @@ namespace UnityEngine
 			try
 			{
 				Action<string, LogType> l = Listener;
-				if (l != null) l(type == LogType.Exception && Traces ? message + "\n" + stackTrace : message, type);
+				if (l != null) l(message, type);
 				try { Application.Fire(message, stackTrace, type); }
 				catch (Exception e)
 				{
-					if (l != null) l("Log callback failed: " + e.GetType().Name + ": " + e.Message + (Traces ? "\n" + e.StackTrace : ""), LogType.Exception);
+					if (l != null) l("Log callback failed: " + e.GetType().Name + ": " + e.Message, LogType.Exception);
 				}
 			}
 			finally { depth--; }
