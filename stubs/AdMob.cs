@@ -48,7 +48,7 @@ public static class AdMobAndroid
 	/// <summary>On a later frame the interstitial is ready and interstitialReceivedAdEvent is raised.</summary>
 	public static void requestInterstital(string unitId)
 	{
-		AdMobAndroidManager.Later(() =>
+		PluginFrameQueue.Later(() =>
 		{
 			interstitialReady = true;
 			AdMobAndroidManager.RaiseInterstitialReceived();
@@ -78,23 +78,14 @@ public static class AdMobAndroidManager
 {
 	public static event Action interstitialReceivedAdEvent;
 
-	static int generation;
-
-	/// <summary>Clears the subscribers, the banner/interstitial state and requests not yet answered.</summary>
+	/// <summary>Clears the subscribers and the banner/interstitial state (for a fresh scene).</summary>
 	public static void Reset()
 	{
-		generation++;
 		interstitialReceivedAdEvent = null;
 		AdMobAndroid.bannerVisible = false;
 		AdMobAndroid.interstitialsShown = 0;
 		AdMobAndroid.bannerCreated = false;
 		AdMobAndroid.interstitialReady = false;
-	}
-
-	internal static void Later(Action answer)
-	{
-		int g = generation;
-		PluginFrameQueue.Later(() => { if (g == generation) answer(); });
 	}
 
 	internal static void RaiseInterstitialReceived()

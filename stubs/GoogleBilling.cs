@@ -30,21 +30,21 @@ public static class GoogleIAB
 	public static void init(string publicKey)
 	{
 		Debug.Log("GoogleIAB (stand-in): init");
-		GoogleIABManager.Later(GoogleIABManager.RaiseBillingSupported);
+		PluginFrameQueue.Later(GoogleIABManager.RaiseBillingSupported);
 	}
 
 	/// <summary>Never charges: raises purchaseFailedEvent("stand-in store: not paid", 6) on a later frame.</summary>
 	public static void purchaseProduct(string sku)
 	{
 		Debug.Log("GoogleIAB (stand-in): purchase " + sku + " - not paid");
-		GoogleIABManager.Later(() => GoogleIABManager.RaisePurchaseFailed("stand-in store: not paid", notPaidResponse));
+		PluginFrameQueue.Later(() => GoogleIABManager.RaisePurchaseFailed("stand-in store: not paid", notPaidResponse));
 	}
 
 	/// <summary>Raises restoreTransactionsFinishedEvent on a later frame; nothing is restored.</summary>
 	public static void restoreTransactions()
 	{
 		Debug.Log("GoogleIAB (stand-in): restore - nothing to restore");
-		GoogleIABManager.Later(GoogleIABManager.RaiseRestoreFinished);
+		PluginFrameQueue.Later(GoogleIABManager.RaiseRestoreFinished);
 	}
 }
 
@@ -57,7 +57,6 @@ public static class GoogleIABManager
 	public static event Action restoreTransactionsFinishedEvent;
 	public static event Action<string> restoreTransactionsFailedEvent;
 
-	static int generation;
 
 	/// <summary>For tests only: raises purchaseSucceededEvent for productId now, as if the store had charged.</summary>
 	public static void RaisePurchaseSucceeded(string productId)
@@ -67,22 +66,15 @@ public static class GoogleIABManager
 			purchaseSucceededEvent(new GooglePurchase(productId));
 	}
 
-	/// <summary>Clears every event subscriber and drops answers not yet delivered (call before building a fresh scene).</summary>
+	/// <summary>Clears every event subscriber (call before building a fresh scene; unloading drops answers not yet delivered).</summary>
 	public static void Reset()
 	{
-		generation++;
 		billingSupportedEvent = null;
 		billingNotSupportedEvent = null;
 		purchaseSucceededEvent = null;
 		purchaseFailedEvent = null;
 		restoreTransactionsFinishedEvent = null;
 		restoreTransactionsFailedEvent = null;
-	}
-
-	internal static void Later(Action answer)
-	{
-		int g = generation;
-		PluginFrameQueue.Later(() => { if (g == generation) answer(); });
 	}
 
 	internal static void RaiseBillingSupported()
