@@ -13,6 +13,7 @@ public static class Scene
 	static Sprite[] digitSprites;
 	static GameObject digitPrefab;
 	static List<PopupBase> popups;
+	static List<AudioSource> effects;
 	static Dictionary<FieldInfo, object> launchStatics;
 
 	/// <summary>A fresh start: everything unloaded, the game's static state as at launch, the scene built and started.</summary>
@@ -102,6 +103,7 @@ public static class Scene
 	{
 		AudioSource source = Add<AudioSource>(name, parent);
 		source.clip = new AudioClip(name);
+		effects.Add(source);
 		return source;
 	}
 
@@ -138,9 +140,9 @@ public static class Scene
 		camera.orthographic = true;
 		camera.orthographicSize = 5;
 		camera.transform.position = new Vector3(0, 0, -10);
-		camera.gameObject.AddComponent<AudioSource>().clip = new AudioClip("music");
 
-		BuildSounds();
+		effects = new List<AudioSource>();
+		SoundsController sounds = BuildSounds(camera);
 		BuildModel();
 		Obj("MissionsEventManager").AddComponent<MissionsEventManager>();
 		Add<AdmobManager>("AdmobManager");
@@ -149,23 +151,26 @@ public static class Scene
 		GameController game = BuildGame();
 		BuildMissions();
 		BuildUI(game, social);
-		BuildExtras();
+		BuildExtras(game);
+		// The sound switch sets the effects' volume, never the music's.
+		sounds.soundsForVolControl = effects.ToArray();
 	}
 
-	static void BuildSounds()
+	static SoundsController BuildSounds(Camera camera)
 	{
 		SoundsController sounds = Add<SoundsController>("Sounds");
-		List<AudioSource> all = new List<AudioSource>();
 		foreach (FieldInfo field in typeof(SoundsController).GetFields())
 		{
 			if (field.FieldType != typeof(AudioSource))
 				continue;
-			AudioSource source = Sound(field.Name, sounds.gameObject);
+			// The run music is the camera's source, which the in-run pause and mute stop and start.
+			AudioSource source = field.Name == "mainBg" ? camera.gameObject.AddComponent<AudioSource>() : Sound(field.Name, sounds.gameObject);
+			source.clip = new AudioClip(field.Name);
 			field.SetValue(sounds, source);
-			all.Add(source);
 		}
+		effects.Remove(sounds.menuBg);
 		sounds.mainBg.loop = sounds.menuBg.loop = sounds.airBg.loop = true;
-		sounds.soundsForVolControl = all.ToArray();
+		return sounds;
 	}
 
 	// Road parts: 10 units long, the player runs at y = -3 between x = -2 and 2.
@@ -186,6 +191,11 @@ public static class Scene
 			Bonus bonus = go.AddComponent<Bonus>();
 			bonus.type = (Bonus.BonusType)Enum.Parse(typeof(Bonus.BonusType), item.kind);
 			Collider<CircleCollider2D>(go, bonus.type == Bonus.BonusType.zombie ? Bonus.enemyTag : "Bonus", 0.3f);
+			if (bonus.type == Bonus.BonusType.zombie)
+			{
+				effects.Add(go.AddComponent<AudioSource>());
+				go.AddComponent<SoundChanger>().clips = new[] { new AudioClip("growl1"), new AudioClip("growl2"), new AudioClip("growl3") };
+			}
 			block.bonusesOnMap.Add(bonus);
 		}
 		return block;
@@ -254,7 +264,7 @@ public static class Scene
 
 		ShieldController shield = Add<ShieldController>("ShieldController", root);
 		shield.immortalShield = Obj("ImmortalShield", player.gameObject);
-		shield.immortalShield.AddComponent<ImmortalShield>();
+		shield.immortalShield.AddComponent<ImmortalShield>().useExplosion = true;
 		shield.immortalShield.AddComponent<Animator>();
 		Collider<CircleCollider2D>(shield.immortalShield, "Shield", 0.9f);
 		game.shieldController = shield;
@@ -284,8 +294,9 @@ public static class Scene
 		game.tutorial = tutorial;
 
 		FollowingAngreeHands hands = Add<FollowingAngreeHands>("Hands", root, 0, -7);
-		GameObject grip = Obj("HandsGrip", hands.gameObject);
+		GameObject grip = Prefab("HandsGrip");
 		grip.AddComponent<AngryHands>();
+		hands.gripPrefab = grip;
 		Collider<BoxCollider2D>(grip, AngryHands.tagName, 0).size = new Vector2(4.4f, 1);
 		hands.startPoint = Obj("HandsStart", root, 0, -7).transform;
 		game.angryHands = hands;
@@ -440,7 +451,7 @@ public static class Scene
 		startMenu.bottomY = -6;
 		startMenu.topY = -2.5f;
 		startMenu.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4, 1);
-		Button("PlayFromMenu", startMenu.gameObject, u, "OnPlayFromMenu", "", 0, 0.5f);
+		Button("PlayFromMenu", startMenu.gameObject, u, "OnStartGame", "", 0, 0.5f);
 		Button("CloseMenu", startMenu.gameObject, u, "OnCloseMenu", "", 1.5f, 0.5f);
 		ui.startMenu = startMenu;
 		HidenBtn slide = Add<HidenBtn>("SlideButton", m, 3.5f, 2);
@@ -617,9 +628,10 @@ public static class Scene
 		ui.allPopups = popups.ToArray();
 	}
 
-	static void BuildExtras()
+	static void BuildExtras(GameController game)
 	{
 		LevelBGController bg = Add<LevelBGController>("LevelBG");
+		game.levelBG = bg;
 		bg.speed = 0.3f;
 		bg.clouds = new[] { Obj("2", bg.gameObject, -1, 2).transform, Obj("3", bg.gameObject, 1, -1).transform };
 		bg.zone0 = Prefab("BgZone0");
@@ -633,10 +645,6 @@ public static class Scene
 		SetSpeedUIButton speed = Add<SetSpeedUIButton>("SpeedControl");
 		speed.curSpeed = Label("SpeedText", speed.gameObject);
 
-		SoundChanger voice = Add<SoundChanger>("ZombieVoice");
-		voice.gameObject.AddComponent<AudioSource>();
-		voice.clips = new[] { new AudioClip("growl1"), new AudioClip("growl2"), new AudioClip("growl3") };
-
 		BlockNot keyboard = Add<BlockNot>("Keyboard", null, 0, -4);
 		for (int i = 1; i <= 5; i++)
 		{
@@ -644,6 +652,7 @@ public static class Scene
 			key.messageTarget = key.gameObject;
 			key.gameObject.AddComponent<Animator>();
 			key.gameObject.AddComponent<AudioSource>().clip = new AudioClip("note" + i);
+			effects.Add(key.GetComponent<AudioSource>());
 			key.gameObject.AddComponent<SoundButton>().keyBoard = keyboard;
 		}
 	}

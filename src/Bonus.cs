@@ -14,6 +14,13 @@ public class Bonus : MonoBehaviour {
 	public float magnitSpeed = 10f;
 	public float fasterValue = 10f;
 
+	// A zombie growls as it appears.
+	void Start () {
+		if(type == BonusType.zombie){
+			SoundsController.instance.PlayNew(gameObject);
+		}
+	}
+
 	void Update () {
 		if(isMagniting){
 			// The road drags the bonus down too, so its speed is added to keep it closing in.

@@ -8,8 +8,18 @@ public class FollowingAngreeHands : MonoBehaviour {
 
 	public float speed;
 	public Transform startPoint;
+	public GameObject gripPrefab;
+
+	GameObject grip;
 
 	void Update () {
+		// With their grip gone (the shield struck them) the hands are beaten back and grow a new one.
+		if(!grip){
+			grip = Instantiate(gripPrefab) as GameObject;
+			grip.transform.parent = transform;
+			grip.transform.localPosition = Vector3.zero;
+			ResetHands();
+		}
 		WorldController world = GameController.instance.world;
 		if(GameController.instance.isStarted && !world.isDone && !world.isStart){
 			// The road moves 6 units a second per unit of speed.

@@ -17,6 +17,7 @@ public class GameController : MonoBehaviour
 	public PlayerController player;
 	public Transform playerStartPos;
 	public WorldController world;
+	public LevelBGController levelBG;
 	public FXController fxController;
 	public bool isStarted;
 	public bool lockStart;
@@ -154,6 +155,8 @@ public class GameController : MonoBehaviour
         AddScore(0);
 
         player.Reset();
+        // Per-run trackers start again at zero, before StartRun counts the starters.
+        MissionsController.instance.InitCurentMissions();
         StartRun();
     }
 
@@ -188,6 +191,7 @@ public class GameController : MonoBehaviour
             SoundsController.instance.mainBg.Play();
         }
         world.StartPlay ();
+		levelBG.StartPlay ();
 		player.StartPlay ();
 
         if (Model.instance.startBoosts.CandyX2.isActivated)
@@ -247,6 +251,7 @@ public class GameController : MonoBehaviour
 		GameObject popup = Instantiate (popupScorePrefab) as GameObject;
 		popup.SendMessage ("DrawDigits",score.ToString());
 		popup.transform.position = pos;
+		Destroy(popup, fxController.lifeTime);
 	}
 	
 	public void AddScore(int n = 1){
@@ -281,6 +286,7 @@ public class GameController : MonoBehaviour
 		iTween.Stop (this.gameObject);
         print("Revive");
 		world.Revive();
+		levelBG.Revive();
 		player.Revive();
 		secondLifeController.Activate ();
 		// Activates the second-chance controller then consumes it, giving the revived player a

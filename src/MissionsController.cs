@@ -107,7 +107,6 @@ public class MissionsController : MonoBehaviour {
 			curMissions[curMissions.IndexOf(mission)] = null;
 		}
 		InitCurentMissions();
-		// Only group indexes are written; unusedGroup is not saved here.
 		SaveMissions();
 	}
 
@@ -119,9 +118,13 @@ public class MissionsController : MonoBehaviour {
 		foreach (MissionsGroup curGroup in missionsGroups) {
 			PlayerPrefs.SetInt(curGroup.name_id, curGroup.curMissionIndex);
 		}
+		PlayerPrefs.SetInt("unusedGroup", (int)unusedGroup);
 	}
 
 	public void LoadCompletedMissions () {
+		if(PlayerPrefs.HasKey("unusedGroup")) {
+			unusedGroup = (MissionsGroup.Type)PlayerPrefs.GetInt("unusedGroup");
+		}
 		foreach (MissionsGroup curGroup in missionsGroups) {
 			if(PlayerPrefs.HasKey(curGroup.name_id)) {
 				curGroup.curMissionIndex = PlayerPrefs.GetInt(curGroup.name_id);

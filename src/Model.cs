@@ -53,11 +53,13 @@ public class Model : MonoBehaviour {
 
 	public void AddCoins (int n) {
 		PlayerPrefs.SetInt("coins", CoinsAmount + n);
+		DrawTotals();
 	}
 
 	public bool SpentCoins (int n) {
 		if(CoinsAmount >= n){
 			PlayerPrefs.SetInt("coins", CoinsAmount - n);
+			DrawTotals();
 			return true;
 		}
 		UIController.instance.OnOpenNoGoldPopup();
@@ -66,10 +68,18 @@ public class Model : MonoBehaviour {
 
 	public void AddLifes (int n) {
 		PlayerPrefs.SetInt("lifes", LifesAmount + n);
+		DrawTotals();
 	}
 
 	public void SpentLifes (int n) {
 		PlayerPrefs.SetInt("lifes", LifesAmount - n);
+		DrawTotals();
+	}
+
+	// The main menu's totals follow the wallet and the lives.
+	void DrawTotals () {
+		UIController.instance.totalAmountTF.DrawDigits(CoinsAmount.ToString());
+		UIController.instance.totalLifesTF.DrawDigits(LifesAmount.ToString());
 	}
 
 	public void SetBestMetres (int meters) {

@@ -118,6 +118,9 @@ public class UIController : MonoBehaviour {
 	}
 
 	void OnBackToLevelSelect () {
+		ShowPopup(PopupBase.PopupType.NONE);
+		Time.timeScale = Model.instance.defTimeScale;
+		Model.instance.ResetStartersStates();
 		ShowScreen(ScreenBase.ScreenType.LEVEL_SELECT);
 		gameConroller.StopGame();
 		if(instance.isMusicOn){

@@ -77,6 +77,8 @@ public class JobTests : GameTest
 		Run("wait 0.1");
 		Assert.Equal("13", Digits("Candies"));
 		Assert.Equal("10", Digits("PopupScore(Clone)"));
+		Run("wait 1.1");
+		Assert.False(Active("PopupScore(Clone)"));
 	}
 
 	[Fact]
@@ -121,9 +123,13 @@ public class JobTests : GameTest
 		Run("tap InRunPause");
 		Assert.True(Time.timeScale == 0 && Active("InRunMenu"));
 		Run("tap InRunMute;tap InRunPause");
-		Assert.True(Time.timeScale == 1 && Get<GetReady>("GetReady").isMuted && !Camera.main.audio.isPlaying);
+		Assert.True(Time.timeScale == 1 && Get<GetReady>("GetReady").isMuted && !SoundsController.instance.mainBg.isPlaying);
 		Run("tap Pause;tap MenuFromPause;wait 0.1");
 		Assert.Equal(ScreenBase.ScreenType.MAIN_MENU, UIController.instance.curScreen);
+		Model.startBoosts.AntiTrap.isActivated = true;
+		Run("tap Play;tap Pause;tap LevelsFromPause");
+		Assert.True(UIController.instance.curScreen == ScreenBase.ScreenType.LEVEL_SELECT && !Active("PausePopup") && Time.timeScale == 1);
+		Assert.False(Model.startBoosts.AntiTrap.isActivated);
 	}
 
 	[Fact]
@@ -158,6 +164,9 @@ public class JobTests : GameTest
 		Assert.Equal(100, Coins);
 		Assert.Equal("1000", Digits("Cost_magnit"));
 		Assert.Equal("7 sec", Get<UnityEngine.UI.Text>("Level_magnit").text);
+		Run("tap Back");
+		Assert.Equal("100", Digits("TotalCandies"));
+		Run("tap Shop;tap Shop1");
 		Assert.True(Active("Pip1") || Get<ImprovePregressComponent>("Improve_magnit").levelSprites[1].activeSelf);
 		Run("tap Improve_magnit;tap ConfirmImprove");
 		Assert.True(Active("NoGoldPopup"));
@@ -237,11 +246,12 @@ public class JobTests : GameTest
 		Launch();
 		Run("tap Settings;tap SoundSwitch;tap MusicSwitch");
 		Assert.Equal(0, SoundsController.instance.click.volume);
+		Assert.True(Get<AudioSource>("Key1").volume == 0 && Get<StepsSound>("PlayerAnim").steps[0].volume == 0 && SoundsController.instance.menuBg.volume == 1);
 		Assert.False(SoundsController.instance.menuBg.isPlaying);
 		Assert.True(Active("SoundSwitchOff") && !Active("MusicSwitchOn"));
 		Launch();
 		Assert.False(UIController.instance.isSoundOn || UIController.instance.isMusicOn);
-		Assert.Equal(0, SoundsController.instance.pop.volume);
+		Assert.Equal(0, Spawn("zombie", 3).GetComponent<AudioSource>().volume);
 	}
 
 	[Fact]
@@ -268,6 +278,9 @@ public class JobTests : GameTest
 		Assert.Equal(ScreenBase.ScreenType.LEVEL_SELECT, UIController.instance.curScreen);
 		Run("tap BackFromLevels;tap StartMenu;wait 0.5");
 		Assert.Equal(-2.5f, Get<StartMenu>("StartMenu").transform.localPosition.y, 2);
+		Run("tap PlayFromMenu;wait 1");
+		Assert.True(UIController.instance.curScreen == ScreenBase.ScreenType.GAME_PLAY && Game.world.distance > 0);
+		Run("tap Pause;tap MenuFromPause");
 		Run("hover SlideButton;wait 0.6");
 		Assert.Equal(2.5f, Get<HidenBtn>("SlideButton").transform.localPosition.x, 2);
 		Run("wait 1");
@@ -298,7 +311,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void Background_ScrollsAndWrapsWallsSitAtTheBordersCameraShakes()
 	{
-		Launch();
+		Launch(true, ("lifes", 1));
 		Transform cloud = Get<Transform>("3");
 		float y = cloud.position.y;
 		Run("wait 1");
@@ -312,6 +325,13 @@ public class JobTests : GameTest
 		Assert.NotEqual(Vector3.zero, new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 0));
 		Run("wait 1");
 		Assert.Equal(0, Camera.main.transform.position.x);
+		StartRun();
+		Run("wait 15");
+		LevelBGController background = Get<LevelBGController>("LevelBG");
+		Assert.All(background.GetComponentsInChildren<BgBlock>(), b => Assert.Equal("BgHouses(Clone)", b.name));
+		Spawn("Wall");
+		Run("wait 2.2;tap Revive;wait 0.1");
+		Assert.Equal("BgZone0(Clone)", background.GetComponentsInChildren<BgBlock>()[0].name);
 	}
 
 	[Fact]
@@ -323,9 +343,10 @@ public class JobTests : GameTest
 		Assert.Equal(1.21f, SoundsController.instance.pop.pitch, 2);
 		Run("wait 0.6");
 		Assert.Equal(1, SoundsController.instance.pop.pitch);
-		Run("send PlayerAnim OnStep;send ZombieVoice OnChange");
+		AudioSource growl = Spawn("zombie", 3).GetComponent<AudioSource>();
+		Run("send PlayerAnim OnStep;wait 0");
 		Assert.Contains(Get<StepsSound>("PlayerAnim").steps, s => s.isPlaying);
-		Assert.StartsWith("growl", Get<AudioSource>("ZombieVoice").clip.name);
+		Assert.True(growl.isPlaying && growl.clip.name.StartsWith("growl"));
 		Run("tap Key1");
 		Assert.True(Get<AudioSource>("Key1").isPlaying);
 		Run("tap Key2");

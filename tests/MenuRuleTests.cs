@@ -70,6 +70,23 @@ public class MenuRuleTests : GameTest
 	}
 
 	[Fact]
+	public void Missions_ALeftRunsCountsEndWithItAndASwapSurvivesARestart()
+	{
+		Launch();
+		StartRun();
+		for (int i = 0; i < 3; i++)
+			Run("press 0;release;wait 0.7");
+		Run("tap Pause;tap ReplayFromPause");
+		Assert.Equal(0, MissionsController.instance.missionsInProgress.First(m => m is MissionJumpByRun).result);
+		Launch(true, ("group_2", 2));
+		MissionsController missions = MissionsController.instance;
+		missions.CompleteMission(missions.missionsGroups[1].missions[2]);
+		string[] shown = missions.curMissions.Select(m => m.id).ToArray();
+		Launch();
+		Assert.Equal(shown, MissionsController.instance.curMissions.Select(m => m.id));
+	}
+
+	[Fact]
 	public void Discount_HalvesWhatTheShopsShowAndCharge()
 	{
 		Launch(true, ("coins", 1000));

@@ -55,6 +55,11 @@ public class RunRuleTests : GameTest
 	{
 		Launch(true, ("lifes", 0));
 		StartRun();
+		Game.ActivateShield();
+		Game.angryHands.transform.position = Game.player.transform.position + Vector3.down;
+		Run("wait 0.1");
+		Assert.Equal(Game.angryHands.startPoint.position.y, Game.angryHands.transform.position.y, 1);
+		Game.shieldController.Deactivate();
 		Run("wait 3");
 		float y = Game.angryHands.transform.position.y;
 		for (int i = 0; i < 6 && !Game.player.isDone; i++)
@@ -90,7 +95,7 @@ public class RunRuleTests : GameTest
 		Run("wait 0.1");
 		Assert.True(wall == null && zombie == null);
 		Assert.False(Game.player.isDone);
-		Assert.Equal("1", Digits("Candies"));
+		Assert.True(Active("ExplosionFX(Clone)") && Camera.main.transform.position.x + Camera.main.transform.position.y != 0);
 		Run("wait 2.5");
 		Assert.Equal("end", Game.shieldController.immortalShield.GetComponent<Animator>().currentState);
 		Run("wait 2.5");
