@@ -39,7 +39,12 @@ public class HidenBtn : MonoBehaviour {
 
 	}
 
-	void Hide(bool animated = true){
+	// Invoke calls only a method without parameters.
+	void Hide(){
+		Hide(true);
+	}
+
+	void Hide(bool animated){
 		if(!isOpened){
 			return;
 		}

@@ -13,6 +13,7 @@ public class LifesDisplay : MonoBehaviour {
 			lifesTf.DrawDigits(Model.instance.LifesAmount.ToString());
 		}
 		
+		GoogleIABManager.purchaseSucceededEvent -= purchaseSuccessfulEvent;
 		GoogleIABManager.purchaseSucceededEvent += purchaseSuccessfulEvent;
 	}	
 		

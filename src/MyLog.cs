@@ -51,6 +51,8 @@ public class MyLog : MonoBehaviour
 	
 	private void HandleLog(string logString, string stackTrace, LogType type)
 	{
+		if (type == LogType.Warning && !includeWarnings)
+			return;
 		output = logString;
 		stack = stackTrace;
 		string newString = "\n [" + type + "] : " + output;

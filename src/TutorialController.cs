@@ -39,6 +39,7 @@ public class TutorialController : MonoBehaviour {
 			phase_1_3 = true;
 			phase_2 = true;
 			Deactivate();
+			return;
 		} 
 			isActive = true;
 			phase_1_1 = false;

@@ -133,7 +133,8 @@ public class WorldController : MonoBehaviour {
 	}
 
 	public void Revive () {
-		isDone = false;
+		// The world stays still for a second; Continue moves it again.
+		isDone = true;
 		Invoke ("Continue", 1);
 	}
 

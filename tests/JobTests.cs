@@ -93,8 +93,10 @@ public class JobTests : GameTest
 		Assert.True(Active("RevivePopup"));
 		Run("tap Revive;wait 0.5");
 		Assert.Equal(4, Model.LifesAmount);
-		Assert.False(Game.world.isDone || Game.player.isDone);
-		Run("wait 3");
+		Assert.True(Game.world.isDone && !Game.player.isDone);
+		Run("wait 0.6");
+		Assert.False(Game.world.isDone);
+		Run("wait 2.4");
 		Spawn("Wall");
 		Run("wait 2.2;tap Skip;wait 6");
 		Assert.True(Active("GameOverPopup"));
@@ -201,7 +203,13 @@ public class JobTests : GameTest
 		Assert.Equal(0, Coins);
 		GoogleIABManager.RaisePurchaseSucceeded("zr_expendebles_softcurrency1");
 		Assert.Equal(2500, Coins);
-		Run("tap Back;tap Shop;tap Shop3");
+		Run("tap Back;tap Shop;tap Shop4");
+		GoogleIABManager.RaisePurchaseSucceeded("zr_expendebles_hearts1");
+		Assert.Equal("5", Digits("ShopLifes"));
+		Run("tap Back");
+		GoogleIABManager.RaisePurchaseSucceeded("zr_expendebles_hearts1");
+		Assert.Equal("5", Digits("ShopLifes"));
+		Run("tap Shop;tap Shop3");
 		GoogleIABManager.RaisePurchaseSucceeded("zr_everlast_secondchance");
 		Run("wait 1");
 		Assert.True(Model.startBoosts.SecondChance.isActivated && Active("Owned_zr_everlast_secondchance"));

@@ -15,7 +15,7 @@ namespace UnityEngine
 		const double Eps = 1e-5;
 		const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		sealed class InvokeEntry { public MonoBehaviour target; public string name; public double due; public float rate; public long order; public bool cancelled; }
+		sealed class InvokeEntry { public MonoBehaviour target; public string name; public double due; public float rate; public long order; public bool cancelled; public MethodInfo method; }
 
 		static readonly List<GameObject> objects = new List<GameObject>();      // creation order, prefabs too
 		static readonly List<Component> components = new List<Component>();     // every component but Transforms
@@ -334,7 +334,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Picks the method to call and its arguments. arg == NoArg: an engine message or Invoke (no argument;
+		/// Picks the method to call and its arguments. arg == NoArg: an engine message (no argument;
 		/// optional parameters take their defaults). arg == null: as NoArg, else a one-parameter method gets
 		/// null/default. Otherwise a method taking the argument (converted if needed), else one taking none.
 		/// </summary>
@@ -427,12 +427,14 @@ namespace UnityEngine
 		internal static void AddInvoke(MonoBehaviour b, string name, float time, float rate)
 		{
 			if (b.destroyed) return;
-			if (Resolve(b.GetType(), name, NoArg, out _) == null)
+			// As in Unity, Invoke calls only a method without parameters (not even optional ones).
+			MethodInfo m = Methods(b.GetType(), name).FirstOrDefault(x => x.GetParameters().Length == 0);
+			if (m == null)
 			{
 				Debug.LogError("Trying to Invoke method: " + b.GetType().Name + "." + name + " couldn't be called.");
 				return;
 			}
-			invokes.Add(new InvokeEntry { target = b, name = name, due = Time.timeD + time, rate = rate, order = invokeOrder++ });
+			invokes.Add(new InvokeEntry { target = b, name = name, due = Time.timeD + time, rate = rate, order = invokeOrder++, method = m });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour b, string name)
@@ -451,7 +453,7 @@ namespace UnityEngine
 				if (e.target.destroyed) { e.cancelled = true; continue; }
 				if (e.rate > 0) e.due += e.rate;
 				else e.cancelled = true;
-				Call(e.target, e.name, NoArg);
+				InvokeMethod(e.target, e.method, null);
 			}
 		}
 
